@@ -1,0 +1,9 @@
+namespace PELDEBEX.ServerCluster.Object
+{
+    /// <summary>
+    /// An item shown in the content panel
+    /// </summary>
+    public class Item
+    {
+    }
+}
