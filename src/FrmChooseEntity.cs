@@ -211,7 +211,7 @@ namespace PELDEBEX.Client.Main.BusinessPanel
         {
             this.m_lblStatus.Text = LanguageService.GetString("MBZ_Page.m_lblStatus");
             this.m_btnOK.Text = LanguageService.GetString("MessageBox.BTN.OK");
-            this.m_btnCancel.Text = LanguageService.GetString("FORM.CAPTION.SELECTDATA");
+            this.m_btnCancel.Text = LanguageService.GetString("MessageBox.BTN.Cancel");
             this.Text = LanguageService.GetString("FORM.CAPTION.SELECTDATA");
         }
 
