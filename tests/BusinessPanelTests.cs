@@ -72,7 +72,7 @@ namespace PELDEBEX.Tests
         }
 
         [Fact]
-        public void ClickItemChangeEditsOneSelectedContactAndEntityButtonsBuildTheirList()
+        public void ClickItemChangeRenamesOneSelectedContactAndEntityButtonsBuildTheirList()
         {
             Ui.Run(() =>
             {
@@ -87,7 +87,8 @@ namespace PELDEBEX.Tests
 
                 Ui.Rows(panel, EntityType.Contact).Items[0].Selected = true;
                 Assert.Same(System.EventArgs.Empty, Actions.PerformAction(ActionTopicNames.ClickItem, panel.PrimaryName, null, new ClickItemArgs(ItemButtonType.Change)));
-                Assert.True(Ui.Rows(panel, EntityType.Contact).LabelEdit);
+                Ui.Raise(Ui.Rows(panel, EntityType.Contact), "OnAfterLabelEdit", new LabelEditEventArgs(0, "Janek"));
+                Assert.Equal("Janek", Ui.List(panel, EntityType.Contact).PanelContentItems[0].Name);
             });
         }
 

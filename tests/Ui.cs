@@ -173,7 +173,7 @@ namespace PELDEBEX.Tests
         /// </summary>
         public static void Raise(Control control, string method, EventArgs e)
         {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, [e.GetType()], null)?.Invoke(control, [e]);
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, [e.GetType()], null)?.Invoke(control, [e]);
         }
 
         /// <summary>
