@@ -18,6 +18,15 @@ namespace PELDEBEX.Client.Framework
         }
 
         /// <summary>
+        /// Forgets the disposed module, unless another now answers under its PrimaryName
+        /// </summary>
+        internal static void Unregister(ModuleCore module)
+        {
+            if (modules.TryGetValue(module.PrimaryName, out ModuleCore registered) && registered == module)
+                modules.Remove(module.PrimaryName);
+        }
+
+        /// <summary>
         /// Calls the handler that the module named primaryName added for the action
         /// </summary>
         /// <returns>The handler's result, or null where none was added.</returns>

@@ -110,7 +110,7 @@ namespace PELDEBEX.Client.Framework
         }
 
         /// <summary>
-        /// Calls disposeModule the first time only
+        /// Calls disposeModule the first time only, then forgets the module's actions
         /// </summary>
         internal void Dispose(Action disposeModule)
         {
@@ -118,6 +118,7 @@ namespace PELDEBEX.Client.Framework
                 return;
             disposed = true;
             disposeModule();
+            Actions.Unregister(this);
         }
     }
 }

@@ -14,6 +14,9 @@ namespace PELDEBEX.Client.Framework
         private static bool creatingSecondary;
         private readonly Type type;
         private readonly ModuleAttribute attribute;
+        /// <summary>
+        /// Instance of a class that allows one only
+        /// </summary>
         private IModule living;
 
         /// <summary>
@@ -36,16 +39,19 @@ namespace PELDEBEX.Client.Framework
             if (!attribute.AllowMultipleInstances && living is Control { IsDisposed: false })
                 return living;
 
+            IModule module;
             creatingSecondary = !isPrimary;
             try
             {
-                living = (IModule)Activator.CreateInstance(type, new ConstructorParam(parameter));
+                module = (IModule)Activator.CreateInstance(type, new ConstructorParam(parameter));
             }
             finally
             {
                 creatingSecondary = false;
             }
-            return living;
+            if (!attribute.AllowMultipleInstances)
+                living = module;
+            return module;
         }
 
         /// <summary>
