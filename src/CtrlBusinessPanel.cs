@@ -640,6 +640,10 @@ namespace PELDEBEX.Client.Main.BusinessPanel
             // The static LanguageChanged event holds a reference to this instance until it is
             // removed here.
             LanguageService.LanguageChanged -= OnLanguageChanged;
+
+            // The focus timer goes with the module, so no pending tick raises a focus event later.
+            if (timer != null)
+                timer.Dispose();
         }
         /// <summary>
         /// Initialize component
@@ -1018,7 +1022,7 @@ namespace PELDEBEX.Client.Main.BusinessPanel
             }
 
             // entities must be non-empty, because entities[0] is read above.
-            SelectItems(panel.PanelEntityType, entities);
+            SelectItems(entities[0].EntityType, entities);
         }
 
         private void SelectItems(ServerCluster.Object.EntityType type, IList<IEntityItem> entities, ServerCluster.Object.ItemType itemType = ServerCluster.Object.ItemType.None, ServerCluster.Object.Item item = null)

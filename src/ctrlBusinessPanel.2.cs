@@ -717,7 +717,7 @@ namespace PELDEBEX.Client.Main.BusinessPanel
                     MessageBoxIcon.Warning);
             }
             else
-                jumpToEntity(panel.PanelEntityType, entities[0]);
+                jumpToEntity(entities[0].EntityType, entities[0]);
         }
 
         /// <summary>
@@ -750,11 +750,12 @@ namespace PELDEBEX.Client.Main.BusinessPanel
 
         #region ITabPanel
         /// <summary>
-        /// This explicit IDisposable implementation is empty. Disposal of the components goes
-        /// through the Dispose(bool) override.
+        /// This explicit IDisposable implementation hands on to Component.Dispose, which runs the
+        /// Dispose(bool) override.
         /// </summary>
         void IDisposable.Dispose()
         {
+            base.Dispose();
         }
         #endregion
     }

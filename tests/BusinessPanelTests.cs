@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
 using PELDEBEX.Client.Access.Cache;
+using PELDEBEX.Client.Entity;
 using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Framework.Default.EventArgs;
@@ -204,6 +206,14 @@ namespace PELDEBEX.Tests
                 contacts.Items[2].Selected = true;
                 Assert.Empty(Ui.ClosingMessageBoxes(goTo.PerformClick));
                 Assert.Equal(["Jan"], Ui.Selected(panel, EntityType.Contact));
+
+                // A jump to an entity of another type selects it on that type's tab
+                CtrlHashPanel list = Ui.List(panel, EntityType.Contact);
+                IEntityItem category = Shared.EntityRelationDB.GetEntities(EntityType.Category, Shared.UserDB.CurrentUser())[1];
+                ((MultiEntityEventHandler)typeof(CtrlHashPanel).GetField("JumpToEntity", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list))
+                    .Invoke(list, list, [category], list.PanelContentItems[0], ItemType.None, null);
+                Assert.Equal("tabCategoryPanel", Ui.Find<ctrlBaseTabControl>(panel).SelectedTabPage.Name);
+                Assert.Equal(["Key customers"], Ui.Selected(panel, EntityType.Category));
             });
         }
 
