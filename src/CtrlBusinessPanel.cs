@@ -140,7 +140,7 @@ namespace PELDEBEX.Client.Main.BusinessPanel
             // The default constructor loads all five lists.
             loadOptions = new LoadOptionsArgs(true, true, true, true, true);
 
-            InitLayout();
+            InitControls();
             RegHandler();
             RegisterHandlers();
         }
@@ -159,14 +159,14 @@ namespace PELDEBEX.Client.Main.BusinessPanel
             // The parameter must be a LoadOptionsArgs, or the cast throws during construction.
             loadOptions = (LoadOptionsArgs)param.Parameter;
 
-            InitLayout();
+            InitControls();
             RegHandler();
             RegisterHandlers();
         }
         /// <summary>
-        /// Init layout
+        /// Init controls
         /// </summary>
-        private void InitLayout()
+        private void InitControls()
         {
             SuspendLayout();
             try
