@@ -485,8 +485,7 @@ namespace PELDEBEX.Client.Main.BusinessPanel
 
         private void RaiseBusinessPanelChanged(ServerCluster.Object.EntityType? type)
         {
-            EventHandler<BusinessPanelChangedEventArgs> handler = this.BusinessPanelChanged;
-            handler?.Invoke(this, new BusinessPanelChangedEventArgs(type));
+            this.BusinessPanelChanged?.Invoke(this, new BusinessPanelChangedEventArgs(type));
         }
         /// <summary>
         /// Actions the get tab page.
@@ -922,11 +921,11 @@ namespace PELDEBEX.Client.Main.BusinessPanel
 
         private void _ControlChanged(object parameter)
         {
-            Tuple<ISinglePanel, IList<IEntityItem>, IEntityItem> params_ = (Tuple<ISinglePanel, IList<IEntityItem>, IEntityItem>)parameter;
+            Tuple<ISinglePanel, IList<IEntityItem>, IEntityItem> focused = (Tuple<ISinglePanel, IList<IEntityItem>, IEntityItem>)parameter;
 
-            ISinglePanel panel = params_.Item1;
-            IList<IEntityItem> entities = params_.Item2;
-            IEntityItem entity = params_.Item3;
+            ISinglePanel panel = focused.Item1;
+            IList<IEntityItem> entities = focused.Item2;
+            IEntityItem entity = focused.Item3;
 
             this.RaiseSupportedEvent(EventTopicNames.PanelReceiveFocus, this, new MultiEntityArgs(panel.PanelEntityType, panel.PanelContentItems, entities, entity, ServerCluster.Object.ItemType.None, null));
         }

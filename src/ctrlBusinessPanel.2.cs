@@ -727,9 +727,7 @@ namespace PELDEBEX.Client.Main.BusinessPanel
         /// </summary>
         private void jumpToEntity(EntityType type, IEntityItem entity)
         {
-            EntityType newType = type;
-
-            IMultiPanel ctrl = loadMultiPanel(newType);
+            IMultiPanel ctrl = loadMultiPanel(type);
             if (ctrl == null) return;
             ctrl.SwitchItems(entity);
             ctrl.SelectItems(new IEntityItem[] {entity});
